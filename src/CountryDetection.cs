@@ -190,10 +190,9 @@ public class CountryDetection : MonoBehaviour
 			lpos = www.text.IndexOf("latitude") + 8 + 3;
 			llen = www.text.IndexOf(',', lpos) - 1;
 			string latTxt = www.text.Substring(lpos, llen - lpos);
-			// 10 is the 7-character key plus 3; exactly 12 characters are kept, whatever the
-			// value's length.
+			// 10 is the 7-character key plus 3; the address runs to its closing quote.
 			ipaddress = www.text.IndexOf("request") + 10;
-			string vedemo = www.text.Substring(ipaddress,12);
+			string vedemo = www.text.Substring(ipaddress, www.text.IndexOf('"', ipaddress) - ipaddress);
 			ipaddessformat = vedemo;
 			PlayerPrefs.SetString("IPADDRESS",ipaddessformat);
 			if (!float.TryParse(latTxt, NumberStyles.Any, CultureInfo.InvariantCulture, out lat))

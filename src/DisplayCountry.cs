@@ -15,6 +15,22 @@ public class DisplayCountry : MonoBehaviour
 		StartCoroutine(countryDetection.Locate());
 	}
 
+	private void Start()
+	{
+		// The phone's keyboard takes a country code in place of the IP lookup.
+		keyboard = TouchScreenKeyboard.Open(inputCC);
+	}
+
+	private void Update()
+	{
+		if (keyboard != null && keyboard.done)
+		{
+			inputCC = keyboard.text;
+			keyboard = null;
+			ProcessManualInput();
+		}
+	}
+
 	private void ProcessManualInput()
 	{
 		Debug.Log("ProcessManualInput");

@@ -23,7 +23,7 @@ public abstract class Host : IDisposable {
 		Screen.height = 720;
 	}
 
-	public void Dispose() {
+	public virtual void Dispose() {
 		Engine.Reset();
 		if (Directory.Exists(folder)) Directory.Delete(folder, true);
 	}
