@@ -65,6 +65,7 @@ public class DMController : MonoBehaviour {
 			}
 		
 		}
+		Application.LoadLevel("menu");
 		yield return null;
 	}
 	
@@ -97,13 +98,11 @@ public class DMController : MonoBehaviour {
 		WWW hs_post = new WWW(sendData_url);
 		yield return hs_post;
 		
-		if(!string.IsNullOrEmpty(hs_post.error)) {
+		if(string.IsNullOrEmpty(hs_post.error)) {
 			Debug.Log("Loading with Data");
-			Application.LoadLevel("menu");
 			
 		} else {
 			Debug.Log("Loading with ERROR Data");
-			Application.LoadLevel("menu");
 			
 		}
 	}

@@ -12,8 +12,10 @@ public class WebService : IDisposable {
 	readonly WebApplication app;
 	public readonly string url;
 
-	public WebService() {
-		app = WebStandIn.Build(new[] { "--urls", "http://127.0.0.1:0", "--secret", "YOUR_SECRET_KEY", "--public-address", "192.0.2.10", "--rows", rows });
+	public WebService() : this("YOUR_SECRET_KEY") { }
+
+	internal WebService(string secret) {
+		app = WebStandIn.Build(new[] { "--urls", "http://127.0.0.1:0", "--secret", secret, "--public-address", "192.0.2.10", "--rows", rows });
 		app.StartAsync().Wait();
 		url = app.Urls.First();
 	}
