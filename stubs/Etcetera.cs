@@ -58,8 +58,12 @@ public static class EtceteraAndroidManager {
 	public static event Action photoChooserCancelledEvent;
 	public static event Action<string> albumChooserSucceededEvent;
 
-	/// <summary>Stand-in only: the user presses a button of the open alert.</summary>
+	/// <summary>Stand-in only: the user presses a button of the open alert; there is no other.</summary>
 	public static void PressAlertButton(string title) {
+		if (EtceteraAndroid.alert == null || System.Array.IndexOf(EtceteraAndroid.alert, title, 2) < 0) {
+			Debug.Log("[alert] no button " + title + " on screen");
+			return;
+		}
 		EtceteraAndroid.alert = null;
 		if (alertButtonClickedEvent != null) alertButtonClickedEvent(title);
 	}

@@ -109,7 +109,7 @@ public class CompositionTests : Host {
 		Assert.Equal(0.22f, parts[2].transform.parent.position.x, 3);
 
 		booth.OnSaveButton();
-		RunUntil(() => EtceteraAndroid.alert != null, 10f);
+		Run(6f);
 		Assert.Equal("Image Saved", EtceteraAndroid.alert[0]);
 		Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Screenshot.png")));
 		string saved = Directory.GetFiles(EtceteraAndroid.galleryPath).Single();
@@ -156,6 +156,9 @@ public class CompositionTests : Host {
 		Assert.False(parts[0].activeSelf || boxes[0].isChecked);
 
 		boxes[5].gameObject.SendMessage("OnClick");
+		booth.OnSaveButton();
+		Run(6f);
+		File.Delete("/sdcard/zaldedex2014/" + Path.GetFileName(Directory.GetFiles(EtceteraAndroid.galleryPath).Single()));
 		EtceteraAndroidManager.PressAlertButton("NO THANKS");
 		Assert.False(boxes[5].isChecked || boxes[5].enabled || booth.binButton.isEnabled);
 		boxes[5].gameObject.SendMessage("OnClick");
