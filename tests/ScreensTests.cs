@@ -20,7 +20,7 @@ public class ScreensTests : Host {
 		foot.AddComponent<screenshotLoaderScript3>();
 		comp.SetActive(true);
 		foot.SetActive(true);
-		Engine.Frame(0.02f);
+		Run(0.04f);
 		Assert.Equal(new byte[] { 1 }, ((Texture2D)comp.renderer.material.mainTexture).bytes);
 		Assert.Equal(new byte[] { 3 }, ((Texture2D)foot.renderer.material.mainTexture).bytes);
 		Assert.True(Vector3.Distance(new Vector3(2.176f, 0f, 1.224f), comp.transform.localScale) < 0.001f);
@@ -40,7 +40,7 @@ public class ScreensTests : Host {
 		EtceteraAndroid.showProgressDialog("Activity", "Loading...");
 		plain.SetActive(true);
 		scaled.SetActive(true);
-		Engine.Frame(0.02f);
+		Run(0.04f);
 		Assert.Null(EtceteraAndroid.progressDialog);
 		Assert.Equal(new byte[] { 2 }, ((Texture2D)plain.renderer.material.mainTexture).bytes);
 		Assert.Equal(new byte[] { 2 }, ((Texture2D)scaled.renderer.material.mainTexture).bytes);
@@ -61,6 +61,7 @@ public class ScreensTests : Host {
 		go.renderer.enabled = true;
 		Engine.Frame(0.02f);
 		Assert.Equal("Activity", EtceteraAndroid.progressDialog);
+		Assert.Null(Application.loadedLevelName);
 		Engine.Frame(0.02f);
 		Assert.Equal(scene, Application.loadedLevelName);
 		Assert.False(go);

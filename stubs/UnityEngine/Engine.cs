@@ -20,6 +20,7 @@ namespace UnityEngine {
 		internal IEnumerator routine;
 		internal object waitingFor;
 		internal float resumeAt;
+		internal int yieldedInFrame;
 		internal bool done;
 	}
 
@@ -29,9 +30,11 @@ namespace UnityEngine {
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		static int frameCount;
 
 		/// <summary>Runs one frame of the given length in seconds.</summary>
 		public static void Frame(float seconds) {
+			frameCount++;
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.smoothDeltaTime = Time.deltaTime;
 			Time.time += Time.deltaTime;
@@ -152,7 +155,7 @@ namespace UnityEngine {
 		}
 
 		static void Resume(Coroutine c) {
-			if (c.done || !coroutines.Contains(c)) return;
+			if (c.done || !coroutines.Contains(c) || c.yieldedInFrame == frameCount) return;
 			object w = c.waitingFor;
 			if (w is WaitForSeconds && Time.time < c.resumeAt) return;
 			if (w is Coroutine && !((Coroutine)w).done) return;
@@ -176,6 +179,7 @@ namespace UnityEngine {
 				return;
 			}
 			c.waitingFor = c.routine.Current;
+			c.yieldedInFrame = frameCount;
 			if (c.waitingFor is WaitForSeconds) c.resumeAt = Time.time + ((WaitForSeconds)c.waitingFor).seconds;
 		}
 

@@ -21,8 +21,8 @@ namespace UnityEngine {
 		public static int sleepTimeout = -2;
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
+	public enum DeviceOrientation { Unknown, Portrait, LandscapeLeft }
 	public enum KeyCode { Escape = 27 }
 
 	public struct Touch {
