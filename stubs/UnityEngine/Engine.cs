@@ -40,9 +40,9 @@ namespace UnityEngine {
 			Time.time += Time.deltaTime;
 			foreach (MonoBehaviour mb in Running())
 				if (!mb.started) { mb.started = true; Call(mb, "Start", null, false); }
-			foreach (MonoBehaviour mb in Running()) if (mb.started) Call(mb, "Update", null, false);
+			foreach (MonoBehaviour mb in Running()) if (mb.started && Live(mb)) Call(mb, "Update", null, false);
 			foreach (Coroutine c in coroutines.ToList()) Resume(c);
-			foreach (MonoBehaviour mb in Running()) if (mb.started) Call(mb, "LateUpdate", null, false);
+			foreach (MonoBehaviour mb in Running()) if (mb.started && Live(mb)) Call(mb, "LateUpdate", null, false);
 			TriggerPass();
 			foreach (Touch touch in Input.touches) {
 				RaycastHit hit;
@@ -83,6 +83,9 @@ namespace UnityEngine {
 				.SelectMany(go => go.GetComponents(typeof(MonoBehaviour)))
 				.Cast<MonoBehaviour>().Where(mb => mb.enabled && mb.awoken).ToList();
 		}
+
+		/// <summary>Still enabled and active: an earlier script of the frame may have switched it off.</summary>
+		static bool Live(MonoBehaviour mb) { return mb.enabled && mb.gameObject.activeInHierarchy; }
 
 		internal static void Wake(MonoBehaviour mb) {
 			if (!mb.awoken) { mb.awoken = true; Call(mb, "Awake", null, false); }

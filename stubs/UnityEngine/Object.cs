@@ -168,8 +168,8 @@ namespace UnityEngine {
 			} else {
 				foreach (GameObject go in before) {
 					Engine.StopCoroutines(go);
-					foreach (Behaviour b in go.GetComponents(typeof(Behaviour)))
-						if (b.enabled) Engine.Call(b, "OnDisable", null, false);
+					foreach (MonoBehaviour mb in go.GetComponents(typeof(MonoBehaviour)))
+						if (mb.enabled && mb.awoken) Engine.Call(mb, "OnDisable", null, false);
 				}
 			}
 		}
