@@ -186,9 +186,14 @@ namespace UnityEngine {
 			if (c.waitingFor is WaitForSeconds) c.resumeAt = Time.time + ((WaitForSeconds)c.waitingFor).seconds;
 		}
 
-		static void TriggerPass() {
-			List<Collider> colliders = objects.Where(go => go.activeInHierarchy)
+		/// <summary>The enabled colliders of active objects, the ones that raycasts and triggers meet.</summary>
+		internal static List<Collider> Colliders() {
+			return objects.Where(go => go.activeInHierarchy)
 				.SelectMany(go => go.GetComponents(typeof(Collider))).Cast<Collider>().Where(c => c.enabled).ToList();
+		}
+
+		static void TriggerPass() {
+			List<Collider> colliders = Colliders();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)

@@ -44,8 +44,8 @@ namespace UnityEngine {
 		/// <summary>Finds the nearest enabled collider of an active object along the ray.</summary>
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) {
 			hitInfo = new RaycastHit { distance = float.MaxValue };
-			foreach (Collider c in Engine.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents(typeof(Collider))).Cast<Collider>()) {
-				float t = c.enabled ? c.Hit(ray) : -1f;
+			foreach (Collider c in Engine.Colliders()) {
+				float t = c.Hit(ray);
 				if (t >= 0f && t <= distance && t < hitInfo.distance) hitInfo = new RaycastHit { collider = c, distance = t };
 			}
 			return hitInfo.collider != null;
