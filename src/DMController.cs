@@ -40,7 +40,8 @@ public class DMController : MonoBehaviour {
 	 
 	IEnumerator StartData ()
 	{
-		// A target that lacks a stored counter or timer sends the app to the menu scene.
+		// A target that lacks a stored counter or timer is skipped; the menu scene loads once every
+		// report has gone out.
 		foreach (string imageTargetName in imageTargets)
 		{
 			
@@ -60,8 +61,6 @@ public class DMController : MonoBehaviour {
 						PlayerPrefs.DeleteKey(imageTargetName+"Shared");
 						
 					}
-			} else {
-				Application.LoadLevel("menu");
 			}
 		
 		}

@@ -28,7 +28,8 @@ public class StatisticsTests : Host, IClassFixture<WebService> {
 		PlayerPrefs.SetString("IPADDRESS", "192.0.2.10");
 		Store("snake", 3, 3725f, 1);
 		Store("human", 2, 10f, 0);
-		Send(web.url, "snake", "human");
+		// smallMan was never seen: it has no figures and is passed over.
+		Send(web.url, "smallMan", "snake", "human");
 
 		string[] rows = web.Rows();
 		Assert.Equal(2, rows.Length);
@@ -37,20 +38,21 @@ public class StatisticsTests : Host, IClassFixture<WebService> {
 		Assert.Contains("\"human\",\"00:00:10\",\"2\"", rows[1]);
 		Assert.False(PlayerPrefs.HasKey("snakecounter") || PlayerPrefs.HasKey("humantimer") || PlayerPrefs.HasKey("humanShared"));
 		Assert.Equal("menu", Application.loadedLevelName);
+
+		// The next launch has nothing left to send.
+		Engine.Reset();
+		Send(web.url, "smallMan", "snake", "human");
+		Assert.Equal("menu", Application.loadedLevelName);
+		Assert.Equal(2, web.Rows().Length);
 	}
 
 	[Fact]
-	public void ARefusedRowOrNoFiguresStillLeadToTheMenu() {
+	public void ARefusedRowStillLeadsToTheMenu() {
 		using (WebService other = new WebService("another secret")) {
 			Store("snake", 1, 5f, 0);
 			Send(other.url, "snake");
 			Assert.Empty(other.Rows());
 			Assert.Equal("menu", Application.loadedLevelName);
 		}
-
-		Engine.Reset();
-		Send(web.url, "human");
-		Assert.Equal("menu", Application.loadedLevelName);
-		Assert.Empty(web.Rows());
 	}
 }
