@@ -56,6 +56,18 @@ public class SnakeTests : Host {
 		cameraTarget.tag = "CameraTarget";
 		cameraTarget.AddComponent<Collider>();
 		cameraTarget.transform.position = new Vector3(0f, 0f, -8f);
+		GameObject attackZone = new GameObject("attackTrigger");
+		attackZone.transform.position = new Vector3(0f, 0f, -6f);
+		attackZone.AddComponent<Collider>().isTrigger = true;
+		attackZone.AddComponent<SnakeAttackTrigger>().AnimationController = snake;
+		GameObject front = new GameObject("frontCollider");
+		front.tag = "FrontCollider";
+		front.transform.position = new Vector3(1.5f, 0f, -6f);
+		front.AddComponent<Collider>().isTrigger = true;
+		SnakeAttackBehaviour frontAttack = front.AddComponent<SnakeAttackBehaviour>();
+		frontAttack.AnimationController = snake;
+		frontAttack.venomImage = new GameObject("venom");
+		frontAttack.venomImage.AddComponent<Renderer>();
 		target.SetActive(true);
 		Engine.Frame(0.02f);
 
@@ -64,9 +76,9 @@ public class SnakeTests : Host {
 		Assert.True(music.audio.isPlaying && clips.IsPlaying("basketIdle"));
 
 		Touch();
-		Assert.True(clips.IsPlaying("snakeOpen") && !clips.IsPlaying("basketIdle") && !headLook.enabled);
+		Assert.True(clips.IsPlaying("snakeOpen") && !headLook.enabled);
 		Run(1.1f);
-		Assert.True(clips.IsPlaying("idle_alt") && headLook.enabled);
+		Assert.True(clips.IsPlaying("idle_alt") && !clips.IsPlaying("basketIdle") && headLook.enabled);
 
 		Touch();
 		Assert.True(clips.IsPlaying("attack"));
@@ -76,11 +88,27 @@ public class SnakeTests : Host {
 		cameraTarget.transform.position = new Vector3(0f, 0f, -3.5f);
 		Engine.Frame(0.02f);
 		Assert.True(clips.IsPlaying("flareIn"));
+		// Staying in the flare trigger loops the flare once idle_alt has faded out; leaving it flares out.
+		Run(1.5f);
+		Assert.True(clips.IsPlaying("flareLoop") && !clips.IsPlaying("idle_alt") && !clips.IsPlaying("flareIn"));
+		cameraTarget.transform.position = new Vector3(0f, 0f, -8f);
+		Engine.Frame(0.02f);
+		Assert.True(clips.IsPlaying("flareOut"));
+		Run(0.6f);
+		Assert.True(clips.IsPlaying("idle_alt") && !clips.IsPlaying("flareOut") && !clips.IsPlaying("flareLoop"));
+		Touch();
+		Assert.True(clips.IsPlaying("attack"));
+		Run(0.6f);
+
+		// The attack trigger and the front collider each queue idle_alt behind the attack.
+		cameraTarget.transform.position = new Vector3(0.75f, 0f, -6f);
+		Engine.Frame(0.02f);
+		Assert.True(clips.IsPlaying("attack") && frontAttack.venomImage.activeSelf);
 
 		trackable.ChangeStatus(TrackableBehaviour.Status.NOT_FOUND);
 		Assert.True(clips.IsPlaying("C4D Animation Take") && !music.audio.isPlaying && !headLook.enabled && !snake.renderer.isVisible);
-		Run(1.1f);
-		Assert.True(clips.IsPlaying("basketIdle"));
+		Run(1.6f);
+		Assert.True(clips.IsPlaying("basketIdle") && !clips.IsPlaying("idle_alt"));
 	}
 
 	[Fact]

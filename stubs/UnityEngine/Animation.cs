@@ -1,6 +1,8 @@
 // Stand-in for the Unity 4 engine (UnityEngine): Animation clips that play by name for their length,
-// with layers, cross-fades (here: at once) and a queue, and AudioSource, which plays a clip for its
+// with layers, cross-fades (the clips faded out play on until the fade has passed) and a queue whose
+// waiting clips all start once no other clip plays, and AudioSource, which plays a clip for its
 // length. Nothing is posed or heard.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -21,11 +23,12 @@ namespace UnityEngine {
 		public WrapMode wrapMode;
 		internal bool playing;
 		internal float time;
+		internal float fadeLeft = Mathf.Infinity;
 	}
 
 	public class Animation : Behaviour {
 		readonly List<AnimationState> states = new List<AnimationState>();
-		readonly List<string> queue = new List<string>();
+		readonly List<(string, float)> queue = new List<(string, float)>();
 
 		/// <summary>The host adds the clips the editor would hold.</summary>
 		public void AddClip(AnimationClip clip, string newName) {
@@ -41,28 +44,37 @@ namespace UnityEngine {
 			AnimationState state = this[animation];
 			if (state == null) return false;
 			foreach (AnimationState s in states.Where(s => s.layer == state.layer)) s.playing = false;
-			state.playing = true;
-			state.time = 0f;
+			CrossFade(animation, 0f);
 			return true;
 		}
 
-		public void CrossFade(string animation, float fadeLength) { Play(animation); }
+		/// <summary>Starts the clip; the others of its layer fade out and stop once fadeLength has passed.</summary>
+		public void CrossFade(string animation, float fadeLength) {
+			AnimationState state = this[animation];
+			if (state == null) return;
+			foreach (AnimationState s in states.Where(s => s.playing && s.layer == state.layer && s != state))
+				s.fadeLeft = Math.Min(s.fadeLeft, fadeLength);
+			state.playing = true;
+			state.time = 0f;
+			state.fadeLeft = Mathf.Infinity;
+		}
 
 		public void CrossFadeQueued(string animation, float fadeLength) { CrossFadeQueued(animation, fadeLength, QueueMode.CompleteOthers); }
 
 		public void CrossFadeQueued(string animation, float fadeLength, QueueMode queue) {
 			if (queue == QueueMode.PlayNow) Play(animation);
-			else this.queue.Add(animation);
+			else this.queue.Add((animation, fadeLength));
 		}
 
 		internal void Advance(float deltaTime) {
 			foreach (AnimationState s in states.Where(s => s.playing)) {
 				s.time += deltaTime;
-				if (s.wrapMode == WrapMode.Once && s.time >= s.clip.length) s.playing = false;
+				s.fadeLeft -= deltaTime;
+				if (s.wrapMode == WrapMode.Once && s.time >= s.clip.length || s.fadeLeft <= 0f) s.playing = false;
 			}
 			if (queue.Count > 0 && !states.Any(s => s.playing)) {
-				Play(queue[0]);
-				queue.RemoveAt(0);
+				foreach ((string name, float fadeLength) in queue) CrossFade(name, fadeLength);
+				queue.Clear();
 			}
 		}
 	}
