@@ -219,6 +219,10 @@ public class CustomTrackableEventHandler : MonoBehaviour,
         UnityEngine.Debug.Log("ImageTarget " + mTrackableBehaviour.TrackableName + " last detected duration : " + (sStopwatch.ElapsedMilliseconds / 1000) + " seconds.");
         UnityEngine.Debug.Log("Detected " + counter + " times since application launch, total detected duration: " + sTimer + " seconds ");
 
+        // Nothing is saved before the first sighting has loaded the stored totals (counter is 0
+        // until then), so they are never overwritten with zeros.
+        if (counter == 0) return;
+
         // The keys are the target name plus timer, counter or Shared, and are read back in
         // OnTrackingFound.
         PlayerPrefs.SetFloat(mTrackableBehaviour.TrackableName + "timer", sTimer);

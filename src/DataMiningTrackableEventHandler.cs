@@ -88,9 +88,13 @@ public class DataMiningTrackableEventHandler : MonoBehaviour, ITrackableEventHan
 		UnityEngine.Debug.Log("ImageTarget "+ mTrackableBehaviour.TrackableName +" last detected duration : "+ (s.ElapsedMilliseconds / 1000) + " seconds.");
 		UnityEngine.Debug.Log("Detected "+counter+" times since application launch, total detected duration: "+timer + " seconds ");
 		
-		// Saved on every loss, so the totals survive if the app is killed before quitting.
-		PlayerPrefs.SetFloat(mTrackableBehaviour.TrackableName+"timer",timer);
-		PlayerPrefs.SetInt(mTrackableBehaviour.TrackableName+"counter",counter);
+		// Saved on every loss, so the totals survive if the app is killed before quitting. Nothing
+		// is saved before the first detection has loaded the stored totals (counter is 0 until
+		// then), so they are never overwritten with zeros.
+		if(counter > 0) {
+			PlayerPrefs.SetFloat(mTrackableBehaviour.TrackableName+"timer",timer);
+			PlayerPrefs.SetInt(mTrackableBehaviour.TrackableName+"counter",counter);
+		}
 		
         // Disable rendering:
         UnityEngine.Renderer[] rendererComponents = GetComponentsInChildren<UnityEngine.Renderer>(true);

@@ -15,6 +15,7 @@ public class humanTrackableEventHandler : MonoBehaviour,
     public GameObject smallestWoman;
 
     private bool savedHit;
+    private bool totalsLoaded;
     private int shared;
     float timer;
     int counter;
@@ -100,11 +101,11 @@ public class humanTrackableEventHandler : MonoBehaviour,
 
         s.Reset();
         s.Start();
-        // Stored totals are loaded only while counter is zero, before this session has counted a
-        // sighting. Keys are the trackable name plus a suffix and must match those written in
-        // StopDTM.
-        if (counter == 0)
+        // Stored totals are loaded once, on the first sighting of this session. Keys are the
+        // trackable name plus a suffix and must match those written in StopDTM.
+        if (!totalsLoaded)
         {
+            totalsLoaded = true;
             if (PlayerPrefs.HasKey(mTrackableBehaviour.TrackableName + "timer"))
             {
                 timer = PlayerPrefs.GetFloat(mTrackableBehaviour.TrackableName + "timer");
@@ -177,6 +178,9 @@ public class humanTrackableEventHandler : MonoBehaviour,
         timer += s.ElapsedMilliseconds/1000;
         UnityEngine.Debug.Log("ImageTarget " + mTrackableBehaviour.TrackableName + " last detected duration : " + (s.ElapsedMilliseconds / 1000) + " seconds.");
         UnityEngine.Debug.Log("Detected " + counter + " times since application launch, total detected duration: "+timer+" seconds ");
+        // Nothing is saved before the first sighting has loaded the stored totals, so they are never
+        // overwritten with zeros.
+        if (!totalsLoaded) return;
         PlayerPrefs.SetFloat(mTrackableBehaviour.TrackableName + "timer", timer);
         PlayerPrefs.SetInt(mTrackableBehaviour.TrackableName + "counter", counter);
         PlayerPrefs.SetInt(mTrackableBehaviour.TrackableName + "Shared", shared);

@@ -174,6 +174,10 @@ public class shortTallManTrackableEventHandler : MonoBehaviour, ITrackableEventH
         UnityEngine.Debug.Log("ImageTarget " + mTrackableBehaviour.TrackableName + " last detected duration : " + (sStopwatch.ElapsedMilliseconds / 1000) + " seconds.");
         UnityEngine.Debug.Log("Detected " + counter + " times since application launch, total detected duration: " + sTimer + " seconds ");
 
+        // Nothing is saved before the first sighting has loaded the stored totals (counter is 0
+        // until then), so they are never overwritten with zeros.
+        if (counter == 0) return;
+
         // The keys are prefixed with the target name, so each image target keeps its own totals.
         PlayerPrefs.SetFloat(mTrackableBehaviour.TrackableName + "timer", sTimer);
         PlayerPrefs.SetInt(mTrackableBehaviour.TrackableName + "counter", counter);

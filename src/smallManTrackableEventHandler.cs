@@ -15,6 +15,7 @@ public class smallManTrackableEventHandler : MonoBehaviour,
     public GameObject smallestWoman;
 
     private bool savedHit;
+    private bool totalsLoaded;
     private int shared;
     float timer;
     int counter;
@@ -96,10 +97,11 @@ public class smallManTrackableEventHandler : MonoBehaviour,
 
         s.Reset();
         s.Start();
-        // Saved totals are read only while counter is zero, before this session counts a sighting.
-        // Keys are the trackable name plus a suffix and must match the ones StopDTM writes.
-        if (counter == 0)
+        // Saved totals are read once, on the first sighting of this session. Keys are the trackable
+        // name plus a suffix and must match the ones StopDTM writes.
+        if (!totalsLoaded)
         {
+            totalsLoaded = true;
             if (PlayerPrefs.HasKey(mTrackableBehaviour.TrackableName + "timer"))
             {
                 timer = PlayerPrefs.GetFloat(mTrackableBehaviour.TrackableName + "timer");
@@ -171,6 +173,9 @@ public class smallManTrackableEventHandler : MonoBehaviour,
         timer += s.ElapsedMilliseconds/1000;
         UnityEngine.Debug.Log("ImageTarget " + mTrackableBehaviour.TrackableName + " last detected duration : " + (s.ElapsedMilliseconds / 1000) + " seconds.");
         UnityEngine.Debug.Log("Detected " + counter + " times since application launch, total detected duration: "+timer+" seconds ");
+        // Nothing is saved before the first sighting has loaded the stored totals, so they are never
+        // overwritten with zeros.
+        if (!totalsLoaded) return;
         PlayerPrefs.SetFloat(mTrackableBehaviour.TrackableName + "timer", timer);
         PlayerPrefs.SetInt(mTrackableBehaviour.TrackableName + "counter", counter);
         PlayerPrefs.SetInt(mTrackableBehaviour.TrackableName + "Shared", shared);

@@ -26,6 +26,7 @@ public class tallManTrackableEventHandler : MonoBehaviour, ITrackableEventHandle
     /// Set once a sighting longer than one second has been counted on loss.
     /// </summary>
     private bool savedHit;
+    private bool totalsLoaded;
 
     #endregion // PUBLIC_MEMBER_VARIABLES
 
@@ -98,10 +99,10 @@ public class tallManTrackableEventHandler : MonoBehaviour, ITrackableEventHandle
         sStopwatch.Reset();
         sStopwatch.Start();
 
-        // Counter only rises on loss here. Because of that, saved totals keep loading on every
-        // find until a sighting over one second has been counted.
-        if (counter == 0)
+        // Saved totals load once, on the first find of this session.
+        if (!totalsLoaded)
         {
+            totalsLoaded = true;
             if (PlayerPrefs.HasKey(mTrackableBehaviour.TrackableName + "timer"))
             {
                 sTimer = PlayerPrefs.GetFloat(mTrackableBehaviour.TrackableName + "timer");
@@ -180,6 +181,10 @@ public class tallManTrackableEventHandler : MonoBehaviour, ITrackableEventHandle
 
         UnityEngine.Debug.Log("ImageTarget " + mTrackableBehaviour.TrackableName + " last detected duration : " + (sStopwatch.ElapsedMilliseconds / 1000) + " seconds.");
         UnityEngine.Debug.Log("Detected " + counter + " times since application launch, total detected duration: " + sTimer + " seconds ");
+
+        // Nothing is saved before the first sighting has loaded the stored totals, so they are never
+        // overwritten with zeros.
+        if (!totalsLoaded) return;
 
         // Each key is the target name plus timer, counter or Shared, so targets keep separate
         // totals.

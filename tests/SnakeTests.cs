@@ -68,6 +68,8 @@ public class SnakeTests : Host {
 		frontAttack.AnimationController = snake;
 		frontAttack.venomImage = new GameObject("venom");
 		frontAttack.venomImage.AddComponent<Renderer>();
+		// An earlier run's figures: the handler's start hides the snake but keeps them.
+		PlayerPrefs.SetInt("snakecounter", 2);
 		target.SetActive(true);
 		Engine.Frame(0.02f);
 
@@ -107,6 +109,7 @@ public class SnakeTests : Host {
 
 		trackable.ChangeStatus(TrackableBehaviour.Status.NOT_FOUND);
 		Assert.True(clips.IsPlaying("C4D Animation Take") && !music.audio.isPlaying && !headLook.enabled && !snake.renderer.isVisible);
+		Assert.Equal(3, PlayerPrefs.GetInt("snakecounter"));
 		Run(1.6f);
 		Assert.True(clips.IsPlaying("basketIdle") && !clips.IsPlaying("idle_alt"));
 	}

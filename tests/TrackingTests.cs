@@ -30,20 +30,24 @@ public class TrackingTests : Host {
 		humanTrackableEventHandler handler = Target<humanTrackableEventHandler>(out content);
 		handler.userInterface = userInterface;
 		handler.smallestWoman = woman;
+		PlayerPrefs.SetInt("targetcounter", 4);
 		handler.gameObject.SetActive(true);
 		Engine.Frame(0.02f);
 
+		// A loss before the first find leaves the stored totals as they are.
+		handler.mTrackableBehaviour.ChangeStatus(TrackableBehaviour.Status.NOT_FOUND);
+		Assert.Equal(4, PlayerPrefs.GetInt("targetcounter"));
 		handler.mTrackableBehaviour.ChangeStatus(TrackableBehaviour.Status.DETECTED);
 		Assert.True(content.renderer.isVisible && content.collider.enabled && userInterface.activeSelf && headLook.enabled);
 		Thread.Sleep(1100);
 		handler.mTrackableBehaviour.ChangeStatus(TrackableBehaviour.Status.NOT_FOUND);
 		Assert.False(content.renderer.isVisible || content.collider.enabled || userInterface.activeSelf || headLook.enabled);
-		Assert.Equal(1, PlayerPrefs.GetInt("targetcounter"));
+		Assert.Equal(5, PlayerPrefs.GetInt("targetcounter"));
 		Assert.Equal(1f, PlayerPrefs.GetFloat("targettimer"));
 		Assert.Equal(0, PlayerPrefs.GetInt("targetShared"));
 	}
 
-	/// <summary>Stored totals of 5 finds and 7 s, then one short sighting: what is stored after it.</summary>
+	/// <summary>Stored totals of 5 finds and 7 s, a loss before any find, then one short sighting: what is stored after it.</summary>
 	static (int counter, float timer, int shared) ShortSighting<T>() where T : MonoBehaviour {
 		Engine.Reset();
 		PlayerPrefs.SetInt("targetcounter", 5);
@@ -53,6 +57,7 @@ public class TrackingTests : Host {
 		T handler = Target<T>(out content);
 		handler.gameObject.SetActive(true);
 		Engine.Frame(0.02f);
+		handler.GetComponent<TrackableBehaviour>().ChangeStatus(TrackableBehaviour.Status.NOT_FOUND);
 		Sight(handler.gameObject, 0);
 		return (PlayerPrefs.GetInt("targetcounter"), PlayerPrefs.GetFloat("targettimer"), PlayerPrefs.GetInt("targetShared"));
 	}
