@@ -19,6 +19,7 @@ public class DMController : MonoBehaviour {
 	private string userDeviceModel;
 	private string date;
 	private string countryName;
+	private bool sessionPosted;
 	// Use this for initialization
 	void Start () {
 		// Frees assets left unreferenced by the previous scene before the camera scene starts.
@@ -54,11 +55,13 @@ public class DMController : MonoBehaviour {
 						// array order.
 						yield return StartCoroutine(PostSession(appName, osSystem, countryName, ipNumber, imageTargetName, PlayerPrefs.GetFloat(imageTargetName+"timer"), counter, userDeviceModel, date, PlayerPrefs.GetInt(imageTargetName+"Shared")));
 						
-						// Cleared only after PostSession returns, so the figures stay stored while
-						// the request is in flight.
-						PlayerPrefs.DeleteKey(imageTargetName+"timer");
-						PlayerPrefs.DeleteKey(imageTargetName+"counter");
-						PlayerPrefs.DeleteKey(imageTargetName+"Shared");
+						// Cleared only once the server has taken them, so the figures stay stored
+						// while the request is in flight and after a failed one.
+						if(sessionPosted) {
+							PlayerPrefs.DeleteKey(imageTargetName+"timer");
+							PlayerPrefs.DeleteKey(imageTargetName+"counter");
+							PlayerPrefs.DeleteKey(imageTargetName+"Shared");
+						}
 						
 					}
 			}
@@ -97,7 +100,8 @@ public class DMController : MonoBehaviour {
 		WWW hs_post = new WWW(sendData_url);
 		yield return hs_post;
 		
-		if(string.IsNullOrEmpty(hs_post.error)) {
+		sessionPosted = string.IsNullOrEmpty(hs_post.error);
+		if(sessionPosted) {
 			Debug.Log("Loading with Data");
 			
 		} else {

@@ -47,11 +47,12 @@ public class StatisticsTests : Host, IClassFixture<WebService> {
 	}
 
 	[Fact]
-	public void ARefusedRowStillLeadsToTheMenu() {
+	public void ARefusedRowIsKeptAndStillLeadsToTheMenu() {
 		using (WebService other = new WebService("another secret")) {
 			Store("snake", 1, 5f, 0);
 			Send(other.url, "snake");
 			Assert.Empty(other.Rows());
+			Assert.Equal(1, PlayerPrefs.GetInt("snakecounter"));
 			Assert.Equal("menu", Application.loadedLevelName);
 		}
 	}
