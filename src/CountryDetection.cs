@@ -125,6 +125,11 @@ public class CountryDetection : MonoBehaviour
 			PlayerPrefs.SetString("CountryCode",countryCode);
 			StartCoroutine(loadSceneWithCountry());
 		}
+		else if (countryCode != "XX")
+		{
+			// A code that is not in the country table opens the scene as a failed lookup does.
+			loadSceneWithoutCountry ();
+		}
 	}
 
 	public bool LoadSavedCountryCode()

@@ -60,6 +60,10 @@ public class LaunchTests : Host, IClassFixture<WebService> {
 		Assert.Equal("United Kingdom", PlayerPrefs.GetString("CountryName"));
 
 		Engine.Reset();
+		Detection(true, "ZZ").gameObject.SetActive(true);
+		Assert.Equal("menu", Application.loadedLevelName);
+
+		Engine.Reset();
 		PlayerPrefs.DeleteKey("CountryCode");
 		detection = Detection(true);
 		detection.gameObject.SetActive(true);
