@@ -36,10 +36,10 @@ public class Controller : MonoBehaviour {
 		else if((Input.touchCount == 1 && snakeOut && animationController.animation.IsPlaying("idle_alt")||
 			Input.touchCount == 1 && snakeOut && animationController.animation.IsPlaying("flareIn")||
             Input.touchCount == 1 && snakeOut && animationController.animation.IsPlaying("flareOut")||
-            Input.touchCount == 1 && snakeOut && animationController.animation.IsPlaying("flareLoop"))   )
+            Input.touchCount == 1 && snakeOut && animationController.animation.IsPlaying("flareLoop")) && Input.GetTouch(0).phase == TouchPhase.Began)
 		{
-			// An attack happens only while the snake is out and idling or flaring. idle_alt is
-			// queued to follow it.
+			// An attack happens only while the snake is out and idling or flaring, once for each new
+			// touch. idle_alt is queued to follow it.
 			StartCoroutine("playSnakeAttack");
 			
 		}
@@ -105,7 +105,7 @@ public class Controller : MonoBehaviour {
         if (animationController.animation.IsPlaying("flareLoop"))
         {
             animationController.animation.CrossFade("flareOut",0.3f);
-            animationController.animation.CrossFade("idle_alt", 0.5f);
+            animationController.animation.CrossFadeQueued("idle_alt", 0.5f, QueueMode.CompleteOthers);
         }
              
         yield return null;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Places this object at the camera's local position plus the offsets, scaled by frame time and
+/// Moves this object toward the camera's local position plus the offsets, by frame time times
 /// smooth.
 /// </summary>
 public class FollowCamera : MonoBehaviour {
@@ -19,9 +19,8 @@ public class FollowCamera : MonoBehaviour {
 	
 	void Update () {
 
-		// The whole sum is multiplied by deltaTime*smooth, so the result shrinks toward the origin
-		// on fast frames.
-		transform.position = new Vector3(mcamera.transform.localPosition.x + posX,mcamera.transform.localPosition.y + posY,mcamera.transform.localPosition.z + posZ) * Time.deltaTime * smooth;
+		// Each frame closes deltaTime*smooth of the distance, all of it once that reaches 1.
+		transform.position = Vector3.Lerp(transform.position, new Vector3(mcamera.transform.localPosition.x + posX,mcamera.transform.localPosition.y + posY,mcamera.transform.localPosition.z + posZ), Time.deltaTime * smooth);
 
 	}
 }

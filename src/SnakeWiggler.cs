@@ -13,8 +13,8 @@ public class SnakeWiggler : MonoBehaviour {
 	void LateUpdate(){
 		
 		
-		// Clamp(1,1,amount) is always 1; y and z are zeroed each frame.
-		transform.position = new Vector3(transform.position.x * Mathf.Clamp(1,1,amount),0,0) * Time.deltaTime;
+		// Clamp(1,1,amount) is amount when it is below 1, else 1; y and z are zeroed each frame.
+		transform.position = new Vector3(transform.position.x * Mathf.Clamp(1,1,amount),0,0);
 		
 		
 	}

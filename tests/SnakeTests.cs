@@ -84,8 +84,11 @@ public class SnakeTests : Host {
 
 		Touch();
 		Assert.True(clips.IsPlaying("attack"));
+		// A finger kept on the screen attacks once.
+		Input.touches = new[] { new Touch { position = new Vector2(100f, 100f), phase = TouchPhase.Stationary } };
 		Run(0.6f);
-		Assert.True(clips.IsPlaying("idle_alt"));
+		Input.touches = new Touch[0];
+		Assert.True(clips.IsPlaying("idle_alt") && !clips.IsPlaying("attack"));
 
 		cameraTarget.transform.position = new Vector3(0f, 0f, -3.5f);
 		Engine.Frame(0.02f);
@@ -131,11 +134,12 @@ public class SnakeTests : Host {
 		direct.smooth = false;
 		SnakeWiggler wiggler = new GameObject("wiggler").AddComponent<SnakeWiggler>();
 		wiggler.transform.position = new Vector3(50f, 3f, 4f);
+		wiggler.amount = 1f;
 		JawRotation jaw = new GameObject("jaw").AddComponent<JawRotation>();
 		jaw.theCamera = target.transform;
 		FollowCamera follow = new GameObject("follow").AddComponent<FollowCamera>();
 		follow.mcamera = camera.GetComponent<Camera>();
-		follow.smooth = 50;
+		follow.smooth = 25;
 		follow.posY = 2f;
 		Input.axes["Mouse X"] = 0.7f;
 
@@ -147,9 +151,10 @@ public class SnakeTests : Host {
 		float turned = Vector3.Distance(smooth.transform.rotation * Vector3.forward, right);
 		Assert.True(turned > 0.1f && turned < Vector3.Distance(Vector3.forward, right));
 		Assert.True(Vector3.Distance(direct.transform.rotation * -Vector3.forward, right) < 0.001f);
-		Assert.Equal(new Vector3(0f, 0f, 0f), wiggler.transform.position);
+		Assert.Equal(new Vector3(50f, 0f, 0f), wiggler.transform.position);
 		Assert.True(Vector3.Distance(jaw.transform.rotation * Vector3.up, new Vector3(0f, 0.866f, 0.5f)) < 0.001f);
-		Assert.True(Vector3.Distance(follow.transform.position, new Vector3(0f, 2f, -10f)) < 0.001f);
+		// Half the way to the camera's position plus the offset each frame.
+		Assert.True(Vector3.Distance(follow.transform.position, new Vector3(0f, 1.75f, -8.75f)) < 0.001f);
 	}
 
 	[Fact]
