@@ -10,14 +10,13 @@ public class DragItem1 : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		// Any one-finger touch reapplies the last stored delta, so stationary contact keeps moving
-		// it.
+		// Only a moving finger moves it; a finger held still leaves it where it is.
 		if (Input.touchCount == 1 ) {
 			if (Input.touches[0].phase == TouchPhase.Moved){
 				myX = Input.touches[0].deltaPosition.x * speed * Time.deltaTime;
 				myY = Input.touches[0].deltaPosition.y * speed * Time.deltaTime;
+				transform.Translate(new Vector3(myX,myY,0));
 			}
-			transform.Translate(new Vector3(myX,myY,0));
 		}
 	}
 }

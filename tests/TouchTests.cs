@@ -57,7 +57,7 @@ public class TouchTests : Host {
 		Assert.True(Vector3.Distance(mirrored.transform.position, new Vector3(0.2f, 0.1f, 0f)) < 0.001f);
 		Finger(new Vector2(100f, 100f), new Vector2(), TouchPhase.Stationary);
 		Finger(new Vector2(100f, 100f), new Vector2(), TouchPhase.Stationary);
-		Assert.True(Vector3.Distance(glide.transform.position, new Vector3(0.6f, 0.3f, 0f)) < 0.001f);
+		Assert.True(Vector3.Distance(glide.transform.position, new Vector3(0.2f, 0.1f, 0f)) < 0.001f);
 		Assert.Equal(-0.2f, drag.transform.position.x, 3);
 
 		Input.touches = new Touch[0];
