@@ -696,6 +696,7 @@ void OnEnable()
         else
         {
             EtceteraAndroid.showAlert("Error", "Please try again", "Dismiss");
+            EtceteraAndroid.hideProgressDialog();
         }
 		
 		

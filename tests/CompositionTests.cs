@@ -163,6 +163,15 @@ public class CompositionTests : Host {
 		Assert.False(boxes[5].isChecked || boxes[5].enabled || booth.binButton.isEnabled);
 		boxes[5].gameObject.SendMessage("OnClick");
 		Assert.False(boxes[5].isChecked);
+
+		// A save that the gallery cannot take closes the saving dialog and says so.
+		booth.OnSaveButton();
+		string saving = "/sdcard/zaldedex2014";
+		for (int i = 0; i < 300 && !(Directory.Exists(saving) && Directory.GetFiles(saving).Any()); i++) Engine.Frame(0.02f);
+		foreach (string file in Directory.GetFiles(saving)) File.Delete(file);
+		Engine.Frame(0.02f);
+		Assert.Equal("Error", EtceteraAndroid.alert[0]);
+		Assert.Null(EtceteraAndroid.progressDialog);
 	}
 
 	[Fact]
