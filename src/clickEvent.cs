@@ -35,7 +35,7 @@ public class clickEvent : MonoBehaviour {
 	void Update () {
 		if (Input.touchCount > 0) {
             foreach (Touch touch in Input.touches) {
-				touchPos = Input.GetTouch(0).position;
+				touchPos = touch.position;
 				Ray ray = UnityEngine.Camera.main.ScreenPointToRay(touchPos);
 				RaycastHit hit = new RaycastHit();
 				
