@@ -132,9 +132,13 @@ public class CustomTrackableEventHandler : MonoBehaviour,
             snakeGUI.SetActive(true);
         }
         
-        // Reset comes before Start so the duration covers only this sighting.
-        sStopwatch.Reset();
-        sStopwatch.Start();
+        // Reset comes before Start so the duration covers only this sighting. A change of
+        // found status within a sighting leaves the running stopwatch alone.
+        if (!sStopwatch.IsRunning)
+        {
+            sStopwatch.Reset();
+            sStopwatch.Start();
+        }
 
         // Saved totals load only on the first sighting after launch, while counter is 0. Later
         // sightings keep the in-memory values.

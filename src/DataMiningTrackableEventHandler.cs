@@ -42,9 +42,12 @@ public class DataMiningTrackableEventHandler : MonoBehaviour, ITrackableEventHan
 
     private void OnTrackingFound()
     {        
-			// Restarted on every detection, so the stopwatch measures only the current sighting.
-			s.Reset();
-			s.Start();
+			// Restarted when a sighting begins, so the stopwatch measures only the current sighting;
+			// going from detected to tracked leaves it running.
+			if(!s.IsRunning) {
+				s.Reset();
+				s.Start();
+			}
 			
 			// Runs only on the first detection in this run. Stored totals from earlier runs are
 			// loaded so this run adds to them rather than replacing them.

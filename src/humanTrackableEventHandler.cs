@@ -56,7 +56,7 @@ public class humanTrackableEventHandler : MonoBehaviour,
                                     TrackableBehaviour.Status newStatus)
     {
         // These three statuses count as found. Any other status hides the content and closes the
-        // timed sighting. Going from DETECTED to TRACKED restarts the stopwatch.
+        // timed sighting. Going from DETECTED to TRACKED keeps timing the same sighting.
         if (newStatus == TrackableBehaviour.Status.DETECTED ||
             newStatus == TrackableBehaviour.Status.TRACKED ||
             newStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
@@ -99,8 +99,12 @@ public class humanTrackableEventHandler : MonoBehaviour,
             userInterface.SetActive(true);
         }
 
-        s.Reset();
-        s.Start();
+        // A change from detected to tracked is the same sighting, so a running stopwatch goes on.
+        if (!s.IsRunning)
+        {
+            s.Reset();
+            s.Start();
+        }
         // Stored totals are loaded once, on the first sighting of this session. Keys are the
         // trackable name plus a suffix and must match those written in StopDTM.
         if (!totalsLoaded)
@@ -190,10 +194,13 @@ public class humanTrackableEventHandler : MonoBehaviour,
 
     void OnApplicationQuit()
     {
-        // A sighting over one second still open at quit is counted only if no sighting was counted
-        // earlier this session.
+        // A sighting over one second still open at quit is counted, and saved with its time, only if
+        // no sighting was counted earlier this session.
         if (s.ElapsedMilliseconds > 1000 && !savedHit)
+        {
             counter++;
+            StopDTM();
+        }
     }
 
     #endregion

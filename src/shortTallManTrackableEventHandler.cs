@@ -90,9 +90,13 @@ public class shortTallManTrackableEventHandler : MonoBehaviour, ITrackableEventH
         {
             userInterface.SetActive(true);
         }
-        // Reset comes before Start so the measured duration covers only this sighting.
-        sStopwatch.Reset();
-        sStopwatch.Start();
+        // Reset comes before Start so the measured duration covers only this sighting. A
+        // change of found status within a sighting leaves the running stopwatch alone.
+        if (!sStopwatch.IsRunning)
+        {
+            sStopwatch.Reset();
+            sStopwatch.Start();
+        }
 
         // Saved totals load only while counter is 0, which is the first sighting after launch.
         // Later sightings keep the in-memory values that StopDTM keeps saving.

@@ -57,7 +57,7 @@ public class smallManTrackableEventHandler : MonoBehaviour,
                                     TrackableBehaviour.Status newStatus)
     {
         // DETECTED, TRACKED and EXTENDED_TRACKED all count as found. Any other status hides the
-        // content and ends the timed sighting. Each found call restarts the stopwatch.
+        // content and ends the timed sighting. A found call within a sighting keeps its stopwatch.
         if (newStatus == TrackableBehaviour.Status.DETECTED ||
             newStatus == TrackableBehaviour.Status.TRACKED ||
             newStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
@@ -95,8 +95,12 @@ public class smallManTrackableEventHandler : MonoBehaviour,
             userInterface.SetActive(true);
         }
 
-        s.Reset();
-        s.Start();
+        // A change from detected to tracked is the same sighting, so a running stopwatch goes on.
+        if (!s.IsRunning)
+        {
+            s.Reset();
+            s.Start();
+        }
         // Saved totals are read once, on the first sighting of this session. Keys are the trackable
         // name plus a suffix and must match the ones StopDTM writes.
         if (!totalsLoaded)
@@ -185,10 +189,13 @@ public class smallManTrackableEventHandler : MonoBehaviour,
 
     void OnApplicationQuit()
     {
-        // An open sighting over one second is counted at quit only if none was counted earlier
-        // this session.
+        // An open sighting over one second is counted at quit, and saved with its time, only if none
+        // was counted earlier this session.
         if (s.ElapsedMilliseconds > 1000 && !savedHit)
+        {
             counter++;
+            StopDTM();
+        }
     }
 
     #endregion

@@ -95,9 +95,13 @@ public class tallManTrackableEventHandler : MonoBehaviour, ITrackableEventHandle
         {
             userInterface.SetActive(true);
         }
-        // Reset comes before Start so the duration covers only this sighting.
-        sStopwatch.Reset();
-        sStopwatch.Start();
+        // Reset comes before Start so the duration covers only this sighting. A change of
+        // found status within a sighting leaves the running stopwatch alone.
+        if (!sStopwatch.IsRunning)
+        {
+            sStopwatch.Reset();
+            sStopwatch.Start();
+        }
 
         // Saved totals load once, on the first find of this session.
         if (!totalsLoaded)
@@ -195,10 +199,13 @@ public class tallManTrackableEventHandler : MonoBehaviour, ITrackableEventHandle
 
     void OnApplicationQuit()
     {
-        // Counts the current sighting if it is over one second and no loss has counted one yet in
-        // this run.
+        // Counts and saves the current sighting, with its time, if it is over one second and no loss
+        // has counted one yet in this run.
         if(sStopwatch.ElapsedMilliseconds > 1000 && savedHit== false)
+        {
             counter++;
+            StopDTM();
+        }
 
     }
 
