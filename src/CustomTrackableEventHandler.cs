@@ -216,9 +216,8 @@ public class CustomTrackableEventHandler : MonoBehaviour,
     public void StopDTM()
     {
         sStopwatch.Stop();
-        // Only whole seconds are added. 2,999 ms adds 2, and a sighting under one second adds
-        // nothing.
-        sTimer = sTimer + (sStopwatch.ElapsedMilliseconds / 1000);
+        // The fraction is kept: 2,999 ms adds 2.999 seconds.
+        sTimer = sTimer + (sStopwatch.ElapsedMilliseconds / 1000f);
 
         UnityEngine.Debug.Log("ImageTarget " + mTrackableBehaviour.TrackableName + " last detected duration : " + (sStopwatch.ElapsedMilliseconds / 1000) + " seconds.");
         UnityEngine.Debug.Log("Detected " + counter + " times since application launch, total detected duration: " + sTimer + " seconds ");

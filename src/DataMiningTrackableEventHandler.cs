@@ -85,9 +85,8 @@ public class DataMiningTrackableEventHandler : MonoBehaviour, ITrackableEventHan
     private void OnTrackingLost()
     {
     	s.Stop();
-    	// Integer division drops the fraction. A 2900 ms sighting adds 2 s, and a sighting under
-    	// one second adds nothing.
-    	timer += (s.ElapsedMilliseconds / 1000);
+    	// The fraction is kept: a 2900 ms sighting adds 2.9 s.
+    	timer += (s.ElapsedMilliseconds / 1000f);
 		UnityEngine.Debug.Log("ImageTarget "+ mTrackableBehaviour.TrackableName +" last detected duration : "+ (s.ElapsedMilliseconds / 1000) + " seconds.");
 		UnityEngine.Debug.Log("Detected "+counter+" times since application launch, total detected duration: "+timer + " seconds ");
 		

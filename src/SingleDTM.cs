@@ -60,8 +60,8 @@ public class SingleDTM : MonoBehaviour
 	
 	public void StopDTM() {	
         s.Stop();
-    	// Whole seconds only. The fraction of the last second is dropped.
-    	timer += (s.ElapsedMilliseconds / 1000);
+    	// The fraction of the last second is kept.
+    	timer += (s.ElapsedMilliseconds / 1000f);
 		UnityEngine.Debug.Log("ImageTarget "+ mTrackableBehaviour.TrackableName +" last detected duration : "+ (s.ElapsedMilliseconds / 1000) + " seconds.");
 		UnityEngine.Debug.Log("Detected "+counter+" times since application launch, total detected duration: "+timer + " seconds ");
 

@@ -178,8 +178,8 @@ public class humanTrackableEventHandler : MonoBehaviour,
     public void StopDTM()
     {
         s.Stop();
-        // Integer division keeps whole seconds, so a 2500 ms sighting adds 2.
-        timer += s.ElapsedMilliseconds/1000;
+        // The fraction is kept, so a 2500 ms sighting adds 2.5.
+        timer += s.ElapsedMilliseconds/1000f;
         UnityEngine.Debug.Log("ImageTarget " + mTrackableBehaviour.TrackableName + " last detected duration : " + (s.ElapsedMilliseconds / 1000) + " seconds.");
         UnityEngine.Debug.Log("Detected " + counter + " times since application launch, total detected duration: "+timer+" seconds ");
         // Nothing is saved before the first sighting has loaded the stored totals, so they are never

@@ -171,9 +171,8 @@ public class shortTallManTrackableEventHandler : MonoBehaviour, ITrackableEventH
     public void StopDTM()
     {
         sStopwatch.Stop();
-        // ElapsedMilliseconds is a long, so the division drops the fraction. 2,999 ms adds 2
-        // seconds, and a sighting under 1 s adds 0.
-        sTimer = sTimer + (sStopwatch.ElapsedMilliseconds / 1000);
+        // The fraction is kept: 2,999 ms adds 2.999 seconds.
+        sTimer = sTimer + (sStopwatch.ElapsedMilliseconds / 1000f);
 
         UnityEngine.Debug.Log("ImageTarget " + mTrackableBehaviour.TrackableName + " last detected duration : " + (sStopwatch.ElapsedMilliseconds / 1000) + " seconds.");
         UnityEngine.Debug.Log("Detected " + counter + " times since application launch, total detected duration: " + sTimer + " seconds ");

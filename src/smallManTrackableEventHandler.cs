@@ -173,8 +173,8 @@ public class smallManTrackableEventHandler : MonoBehaviour,
     public void StopDTM()
     {
         s.Stop();
-        // Integer division drops the fraction: 2500 ms adds 2 seconds.
-        timer += s.ElapsedMilliseconds/1000;
+        // The fraction is kept: 2500 ms adds 2.5 seconds.
+        timer += s.ElapsedMilliseconds/1000f;
         UnityEngine.Debug.Log("ImageTarget " + mTrackableBehaviour.TrackableName + " last detected duration : " + (s.ElapsedMilliseconds / 1000) + " seconds.");
         UnityEngine.Debug.Log("Detected " + counter + " times since application launch, total detected duration: "+timer+" seconds ");
         // Nothing is saved before the first sighting has loaded the stored totals, so they are never

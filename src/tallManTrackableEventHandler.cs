@@ -149,7 +149,7 @@ public class tallManTrackableEventHandler : MonoBehaviour, ITrackableEventHandle
             userInterface.SetActive(false);
         }
         // Only sightings longer than one second raise the detection count. For example, 800 ms is
-        // not counted but still adds its whole seconds (0) to the timer.
+        // not counted but still adds 0.8 s to the timer.
         if (sStopwatch.ElapsedMilliseconds > 1000)
         {
             counter++;
@@ -180,8 +180,8 @@ public class tallManTrackableEventHandler : MonoBehaviour, ITrackableEventHandle
     public void StopDTM()
     {
         sStopwatch.Stop();
-        // Only whole seconds are added. 1,500 ms adds 1 second.
-        sTimer = sTimer + (sStopwatch.ElapsedMilliseconds / 1000);
+        // The fraction is kept: 1,500 ms adds 1.5 seconds.
+        sTimer = sTimer + (sStopwatch.ElapsedMilliseconds / 1000f);
 
         UnityEngine.Debug.Log("ImageTarget " + mTrackableBehaviour.TrackableName + " last detected duration : " + (sStopwatch.ElapsedMilliseconds / 1000) + " seconds.");
         UnityEngine.Debug.Log("Detected " + counter + " times since application launch, total detected duration: " + sTimer + " seconds ");
