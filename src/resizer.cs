@@ -8,11 +8,11 @@ public class resizer : MonoBehaviour {
 	
 	// Use this for initialization
 	void Awake () {
-		H = Screen.width;
-		W = Screen.height;
+		W = Screen.width;
+		H = Screen.height;
 		// Width over height; 1080x1920 gives 0.5625.
-		ratioX = H/W;
-		ratioY = W/H;
+		ratioX = W/H;
+		ratioY = H/W;
 	}
 	
 	// Update is called once per frame
