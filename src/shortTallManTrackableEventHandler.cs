@@ -7,7 +7,7 @@ public class shortTallManTrackableEventHandler : MonoBehaviour, ITrackableEventH
 {
     #region PRIVATE_MEMBER_VARIABLES 
     
-    private int sCount;
+    private int shared;
     private float sTimer;
     private int counter;
     private System.Diagnostics.Stopwatch sStopwatch;
@@ -28,7 +28,7 @@ public class shortTallManTrackableEventHandler : MonoBehaviour, ITrackableEventH
     void Start()
     {
         // All totals start at zero here and are replaced from PlayerPrefs on the first detection.
-        sCount = 0;
+        shared = 0;
 
         sStopwatch = new System.Diagnostics.Stopwatch();
 
@@ -75,7 +75,7 @@ public class shortTallManTrackableEventHandler : MonoBehaviour, ITrackableEventH
     public void OnSharedEvent()
     {
         // The share count is written under the target name plus "Shared" on the next loss.
-        sCount++;
+        shared++;
     }
 
     #endregion // PUBLIC_METHODS
@@ -112,7 +112,7 @@ public class shortTallManTrackableEventHandler : MonoBehaviour, ITrackableEventH
             }
             if (PlayerPrefs.HasKey(mTrackableBehaviour.TrackableName + "Shared"))
             {
-                sCount = PlayerPrefs.GetInt(mTrackableBehaviour.TrackableName + "Shared");
+                shared = PlayerPrefs.GetInt(mTrackableBehaviour.TrackableName + "Shared");
             }
         }
 
@@ -184,7 +184,7 @@ public class shortTallManTrackableEventHandler : MonoBehaviour, ITrackableEventH
         // The keys are prefixed with the target name, so each image target keeps its own totals.
         PlayerPrefs.SetFloat(mTrackableBehaviour.TrackableName + "timer", sTimer);
         PlayerPrefs.SetInt(mTrackableBehaviour.TrackableName + "counter", counter);
-        PlayerPrefs.SetInt(mTrackableBehaviour.TrackableName + "Shared", sCount);
+        PlayerPrefs.SetInt(mTrackableBehaviour.TrackableName + "Shared", shared);
     }
 
     #endregion // PRIVATE_METHODS

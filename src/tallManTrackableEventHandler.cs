@@ -7,7 +7,7 @@ public class tallManTrackableEventHandler : MonoBehaviour, ITrackableEventHandle
 {
     #region PRIVATE_MEMBER_VARIABLES 
     
-    private int sCount;
+    private int shared;
     private float sTimer;
     private int counter;
     private System.Diagnostics.Stopwatch sStopwatch;
@@ -36,7 +36,7 @@ public class tallManTrackableEventHandler : MonoBehaviour, ITrackableEventHandle
 
     void Start()
     {
-        sCount = 0;
+        shared = 0;
     
         sStopwatch = new System.Diagnostics.Stopwatch();
 
@@ -80,7 +80,7 @@ public class tallManTrackableEventHandler : MonoBehaviour, ITrackableEventHandle
 
     public void OnSharedEvent()
     {
-        sCount++;
+        shared++;
     }
 
     #endregion // PUBLIC_METHODS
@@ -117,7 +117,7 @@ public class tallManTrackableEventHandler : MonoBehaviour, ITrackableEventHandle
             }
             if (PlayerPrefs.HasKey(mTrackableBehaviour.TrackableName + "Shared"))
             {
-                sCount = PlayerPrefs.GetInt(mTrackableBehaviour.TrackableName + "Shared");
+                shared = PlayerPrefs.GetInt(mTrackableBehaviour.TrackableName + "Shared");
             }
         }
 
@@ -194,7 +194,7 @@ public class tallManTrackableEventHandler : MonoBehaviour, ITrackableEventHandle
         // totals.
         PlayerPrefs.SetFloat(mTrackableBehaviour.TrackableName + "timer", sTimer);
         PlayerPrefs.SetInt(mTrackableBehaviour.TrackableName + "counter", counter);
-        PlayerPrefs.SetInt(mTrackableBehaviour.TrackableName + "Shared", sCount);
+        PlayerPrefs.SetInt(mTrackableBehaviour.TrackableName + "Shared", shared);
     }
 
     void OnApplicationQuit()
