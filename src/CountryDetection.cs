@@ -197,8 +197,7 @@ public class CountryDetection : MonoBehaviour
 			string latTxt = www.text.Substring(lpos, llen - lpos);
 			// 10 is the 7-character key plus 3; the address runs to its closing quote.
 			ipaddress = www.text.IndexOf("request") + 10;
-			string vedemo = www.text.Substring(ipaddress, www.text.IndexOf('"', ipaddress) - ipaddress);
-			ipaddessformat = vedemo;
+			ipaddessformat = www.text.Substring(ipaddress, www.text.IndexOf('"', ipaddress) - ipaddress);
 			PlayerPrefs.SetString("IPADDRESS",ipaddessformat);
 			if (!float.TryParse(latTxt, NumberStyles.Any, CultureInfo.InvariantCulture, out lat))
 			{
