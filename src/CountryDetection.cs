@@ -44,8 +44,7 @@ public class CountryDetection : MonoBehaviour
 
 	private void Start()
 	{
-		// -1 keeps the screen from sleeping.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 
 	private void Awake()
