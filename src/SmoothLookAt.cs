@@ -46,7 +46,7 @@ public class SmoothLookAt : MonoBehaviour {
 			{
 				// Without smoothing, the object's negative z axis is aimed straight at the target
 				// in one step.
-				Quaternion toRotation = Quaternion.FromToRotation(-Vector3.forward, ( new Vector3(target.position.x, target.position.y, target.position.z) - _myTransform.position).normalized);
+				Quaternion toRotation = Quaternion.FromToRotation(-Vector3.forward, (target.position - _myTransform.position).normalized);
 				_myTransform.rotation = toRotation;
 				
 				var distance = Vector3.Distance(target.position, _myTransform.position);
