@@ -18,7 +18,7 @@ public Transform theCamera;
 
 		// Adds a turn of 5 to 10 degrees about local X every frame; distance only picks the step
 		// size.
-		transform.RotateAroundLocal(new Vector3(1.0f,0,0),Mathf.Clamp(Vector3.Distance(theCamera.position,transform.position),5.0f,10.0f));
+		transform.RotateAroundLocal(Vector3.right,Mathf.Clamp(Vector3.Distance(theCamera.position,transform.position),5.0f,10.0f));
 		Debug.Log(Vector3.Distance(theCamera.position,transform.position));
 
 	}
